@@ -72,13 +72,6 @@ namespace Resto.Front.Api
         public string Name { get; set; }
     }
 
-    public sealed class TerminalsGroup : ITerminalsGroup
-    {
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
-    }
-
     public sealed class Restaurant : IRestaurant
     {
         public string Name { get; set; }
