@@ -55,11 +55,11 @@ namespace Plugin.Tests
             Log.Error("error");
             Log.Information("info");
             Log.Warning("warning");
-            Log.Fatal("fatal");
+            Log.Fatal(new InvalidOperationException(), "fatal");
             plugin.Dispose();
 
             Assert.Equal(
-                new[] { "Error failed InvalidOperationException", "Error error", "Info info", "Warn warning", "Warn fatal" },
+                new[] { "Error failed InvalidOperationException", "Error error", "Info info", "Warn warning", "Error fatal InvalidOperationException" },
                 host.Lines.Take(5));
         }
 

@@ -20,14 +20,14 @@ namespace Plugin.LogEventSinks
         public void Emit(LogEvent logEvent)
         {
             string renderMessage = logEvent.RenderMessage(_formatProvider);
-            // Error events keep their exception when one is present.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            // Error and Fatal events keep their exception when one is present.
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(renderMessage, logEvent.Exception);
                 return;
             }
 
-            if (logEvent.Level == LogEventLevel.Error)
+            if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(renderMessage);
                 return;
@@ -39,7 +39,7 @@ namespace Plugin.LogEventSinks
                 return;
             }
 
-            // Verbose, Debug, Warning and Fatal all fall through to Warn.
+            // Verbose, Debug and Warning fall through to Warn.
             PluginContext.Log.Warn(renderMessage);
         }
     }
