@@ -73,21 +73,21 @@ namespace Plugin
                 .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
                 .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
                 .WriteTo.Sentry(
-                    item =>
+                    options =>
                     {
-                        item.Dsn = Consts.SentryDsn;
+                        options.Dsn = Consts.SentryDsn;
                         // Sends personal data such as user and machine details with each Sentry
                         // event.
-                        item.SendDefaultPii = true;
-                        item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-                        item.MaxBreadcrumbs = 200;
-                        item.Environment = Consts.ReleaseType;
-                        item.Release = Consts.ReleaseVersion;
+                        options.SendDefaultPii = true;
+                        options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+                        options.MaxBreadcrumbs = 200;
+                        options.Environment = Consts.ReleaseType;
+                        options.Release = Consts.ReleaseVersion;
                         // Information and above become breadcrumbs attached to later events; only
                         // Warning and above are sent as events.
-                        item.MinimumBreadcrumbLevel = LogEventLevel.Information;
-                        item.MinimumEventLevel = LogEventLevel.Warning;
-                        AddIikoTags(item);
+                        options.MinimumBreadcrumbLevel = LogEventLevel.Information;
+                        options.MinimumEventLevel = LogEventLevel.Warning;
+                        AddIikoTags(options);
                     })
                 .WriteTo.IikoSink()
                 .CreateLogger();
@@ -98,21 +98,21 @@ namespace Plugin
         /// Tags every Sentry report with host terminal, group and restaurant; a missing host object
         /// gives null tag values instead of throwing.
         /// </summary>
-        private static void AddIikoTags(SentrySerilogOptions item)
+        private static void AddIikoTags(SentrySerilogOptions options)
         {
             ITerminal hostTerminal = PluginContext.Operations.GetHostTerminal();
-            item.DefaultTags.Add("TerminalId", hostTerminal?.Id.ToString());
-            item.DefaultTags.Add("TerminalName", hostTerminal?.Name);
+            options.DefaultTags.Add("TerminalId", hostTerminal?.Id.ToString());
+            options.DefaultTags.Add("TerminalName", hostTerminal?.Name);
 
             ITerminalsGroup hostTerminalsGroup = PluginContext.Operations.GetHostTerminalsGroup();
-            item.DefaultTags.Add("TerminalsGroupId", hostTerminalsGroup?.Id.ToString());
-            item.DefaultTags.Add("TerminalsGroupName", hostTerminalsGroup?.Name);
+            options.DefaultTags.Add("TerminalsGroupId", hostTerminalsGroup?.Id.ToString());
+            options.DefaultTags.Add("TerminalsGroupName", hostTerminalsGroup?.Name);
 
             IRestaurant hostRestaurant = PluginContext.Operations.GetHostRestaurant();
-            item.DefaultTags.Add("RestaurantName", hostRestaurant?.Name);
-            item.DefaultTags.Add("DepartmentCode", hostRestaurant?.DepartmentCode);
-            item.DefaultTags.Add("CompanyName", hostRestaurant?.CompanyName);
-            item.DefaultTags.Add("DepartmentId", hostRestaurant?.DepartmentId.ToString());
+            options.DefaultTags.Add("RestaurantName", hostRestaurant?.Name);
+            options.DefaultTags.Add("DepartmentCode", hostRestaurant?.DepartmentCode);
+            options.DefaultTags.Add("CompanyName", hostRestaurant?.CompanyName);
+            options.DefaultTags.Add("DepartmentId", hostRestaurant?.DepartmentId.ToString());
         }
 
         #endregion
